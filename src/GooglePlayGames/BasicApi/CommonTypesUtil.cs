@@ -1,0 +1,11 @@
+namespace GooglePlayGames.BasicApi
+{
+    public class CommonTypesUtil
+    {
+        public static bool StatusIsSuccess(ResponseStatus status)
+        {
+            // Only values above zero count as success; zero and negatives fail.
+            return status > 0;
+        }
+    }
+}

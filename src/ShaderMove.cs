@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Scrolls the LineRenderer's material texture along U every 0.1 s, only while this component's
+/// Start has run.
+/// </summary>
+public class ShaderMove : MonoBehaviour {
+
+    public float VerticalSpeed;
+    public float HorizontalSpeed;
+
+   LineRenderer line;
+
+	// Use this for initialization
+	void Start () {
+
+       line = this.gameObject.GetComponent<LineRenderer>();
+        InvokeRepeating("UpdateShaderMove", 0, 0.1f);
+}
+void UpdateShaderMove()
+    {
+        // Offsets by Time.deltaTime though the call runs on a 0.1 s repeat, so speed tracks frame
+        // time, not the repeat interval; HorizontalSpeed is never applied.
+        line.material.SetTextureOffset("_MainTex", line.material.GetTextureOffset("_MainTex") + new Vector2(-Time.deltaTime * VerticalSpeed, 0));
+    
+}
+}
