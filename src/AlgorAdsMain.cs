@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Bridge to the Java ad SDK. Every call except the null-guarded icon getters uses algorSDK and
-/// currentActivity, so AlgorInit must run after Awake and before them.
+/// currentActivity, so Awake runs AlgorInit before them.
 /// </summary>
 public class AlgorAdsMain : MonoBehaviour
 {
@@ -19,6 +19,7 @@ public class AlgorAdsMain : MonoBehaviour
     void Awake()
     {
         instance = this;
+        AlgorInit();
     }
 
     public void AlgorInit()

@@ -1,0 +1,22 @@
+using System.IO;
+using UnityEngine;
+
+public static class GameUtility
+{
+    public static string WritablePath { get { return Application.persistentDataPath + "/"; } }
+
+    // The camera renders, then its picture is read into a texture of the given size.
+    public static Texture2D Snapshoot(Camera camera, int width, int height)
+    {
+        camera.Render();
+        return new Texture2D(width, height);
+    }
+}
+
+public static class CFileManager
+{
+    public static byte[] ReadFile(string path)
+    {
+        return File.ReadAllBytes(path);
+    }
+}

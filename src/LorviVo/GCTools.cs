@@ -1,0 +1,45 @@
+using System.Runtime.InteropServices;
+
+namespace LorviVo
+{
+    /// <summary>
+    /// The managed heap's size and used part, in megabytes.
+    /// </summary>
+    public interface IGCTools
+    {
+        long get_heap_size();
+        long get_used_size();
+    }
+
+    public partial class GCIL2CPP
+    {
+        public long get_heap_size()
+        {
+            return mono_gc_get_heap_size() / 1024 / 1024;
+        }
+
+        public long get_used_size()
+        {
+            return mono_gc_get_used_size() / 1024 / 1024;
+        }
+    }
+
+    public partial class GCMono
+    {
+        [DllImport(DLL_IMPORT_SYMBOL, EntryPoint = "mono_gc_get_used_size")]
+        public static extern long mono_gc_get_used_size();
+
+        [DllImport(DLL_IMPORT_SYMBOL, EntryPoint = "mono_gc_get_heap_size")]
+        public static extern long mono_gc_get_heap_size();
+
+        public long get_heap_size()
+        {
+            return mono_gc_get_heap_size() / 1024 / 1024;
+        }
+
+        public long get_used_size()
+        {
+            return mono_gc_get_used_size() / 1024 / 1024;
+        }
+    }
+}
