@@ -27,6 +27,12 @@ namespace com.algor.sdk
         static int lastCID;
         static readonly HashSet<string> prepared = new HashSet<string>();
 
+        internal static void Reset()
+        {
+            inited = false;
+            prepared.Clear();
+        }
+
         public static string GetSdkVersion()
         {
             return "1.0.0";
@@ -160,6 +166,11 @@ namespace GooglePlayGames
     {
         static bool signedIn;
 
+        internal static void Reset()
+        {
+            signedIn = false;
+        }
+
         public static void Authenticate(Action<bool> callback)
         {
             Debug.Log("PlayGames Authenticate");
@@ -239,6 +250,11 @@ namespace UPLTV
     public static class UPSDK
     {
         static bool inited, interstitial, rewarded;
+
+        internal static void Reset()
+        {
+            inited = interstitial = rewarded = false;
+        }
 
         public static void InitSDK(string appKey)
         {

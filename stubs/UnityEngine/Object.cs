@@ -45,6 +45,11 @@ namespace UnityEngine
             return StandIn.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
         }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return StandIn.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+        }
     }
 
     public class ScriptableObject : Object { }

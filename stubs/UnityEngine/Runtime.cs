@@ -229,9 +229,13 @@ namespace UnityEngine
                 Call(mb, "OnApplicationQuit");
         }
 
-        /// <summary>Drops every scene object, tween and log listener without messages, and restarts the clock.</summary>
+        /// <summary>Drops every scene object, tween and log listener without messages, restarts the clock and
+        /// sets the services back as a new start of the player finds them.</summary>
         public static void Clear()
         {
+            com.algor.sdk.AlgorSdk.Reset();
+            GooglePlayGames.PlayGamesPlatform.Reset();
+            UPLTV.UPSDK.Reset();
             foreach (GameObject g in AllObjects().ToList())
                 g.destroyed = true;
             roots.Clear();
