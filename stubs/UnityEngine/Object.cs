@@ -122,7 +122,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return "Untagged"; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
@@ -165,7 +164,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable<Transform>
+    public class Transform : Component
     {
         internal List<Transform> children = new List<Transform>();
         Transform m_parent;
@@ -174,9 +173,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return m_parent; } set { SetParent(value); } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 
         public Vector3 lossyScale { get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); } }
 
@@ -230,13 +226,6 @@ namespace UnityEngine
             StandIn.ActiveChanged(gameObject, was);
         }
 
-        public void SetAsLastSibling()
-        {
-            List<Transform> list = m_parent != null ? m_parent.children : StandIn.roots;
-            list.Remove(this);
-            list.Add(this);
-        }
-
         /// <summary>Finds a descendant by a path of child names, "a/b/c".</summary>
         public Transform Find(string path)
         {
@@ -257,14 +246,10 @@ namespace UnityEngine
                 foreach (Transform d in c.SelfAndDescendants())
                     yield return d;
         }
-
-        public IEnumerator<Transform> GetEnumerator() { return children.ToList().GetEnumerator(); }
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta;
         public Vector2 anchoredPosition
         {
             get { return new Vector2(localPosition.x, localPosition.y); }

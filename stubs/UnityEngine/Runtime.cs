@@ -61,11 +61,6 @@ namespace UnityEngine
         {
             invokes.Add(new Coroutine { owner = this, method = methodName, waitUntil = Time.time + time, rate = repeatRate });
         }
-
-        public void CancelInvoke()
-        {
-            invokes.Clear();
-        }
     }
 
     public class YieldInstruction { }

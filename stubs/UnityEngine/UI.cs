@@ -42,8 +42,6 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        public Vector2 position;
-        public GameObject pointerPress;
     }
 
     public interface IEventSystemHandler { }
@@ -82,7 +80,6 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable = true;
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -93,11 +90,9 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable && isActiveAndEnabled())
+            if (enabled && gameObject.activeInHierarchy)
                 onClick.Invoke();
         }
-
-        internal bool isActiveAndEnabled() { return enabled && gameObject.activeInHierarchy; }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -122,7 +117,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable && enabled && gameObject.activeInHierarchy)
+            if (enabled && gameObject.activeInHierarchy)
                 isOn = !isOn;
         }
     }
@@ -139,7 +134,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main { get { return FindObjectOfType<Camera>(); } }
         public void Render() { }
     }
 
@@ -164,7 +158,7 @@ namespace UnityEngine
                 T[] handlers = t.GetComponents<T>().Where(h => ((Behaviour)(object)h).enabled).ToArray();
                 if (handlers.Length == 0)
                     continue;
-                PointerEventData e = new PointerEventData { pointerPress = t.gameObject };
+                PointerEventData e = new PointerEventData();
                 foreach (T h in handlers)
                 {
                     try
