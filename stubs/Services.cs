@@ -30,6 +30,7 @@ namespace com.algor.sdk
         internal static void Reset()
         {
             inited = false;
+            lastCID = 0;
             prepared.Clear();
         }
 

@@ -232,7 +232,10 @@ namespace UnityEngine
             GooglePlayGames.PlayGamesPlatform.Reset();
             UPLTV.UPSDK.Reset();
             foreach (GameObject g in AllObjects().ToList())
+            {
                 g.destroyed = true;
+                g.components.ForEach(c => c.destroyed = true);
+            }
             roots.Clear();
             pendingDestroy.Clear();
             DG.Tweening.DOTween.Clear();

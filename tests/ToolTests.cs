@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.Multiplayer;
+using LorviVo;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ToolTests : GameTest
+{
+    [Fact]
+    public void ErrorsGoToLogTxtAndOneCachedBeforeARestartIsWrittenOnceAfterIt()
+    {
+        Host.Boot(false);
+        string file = Path.Combine(writable, "log.txt");
+        Debug.LogError("lost fault");
+        Assert.DoesNotContain("lost fault", File.ReadAllText(file));
+        Restart();
+        Debug.LogException(new Exception("play fault"));
+        Debug.Log("plain line");
+        Do("wait 0.1");
+        string text = File.ReadAllText(file);
+        Assert.Single(Regex.Matches(text, "lost fault"));
+        Assert.Contains("play fault", text);
+        Assert.DoesNotContain("plain line", text);
+    }
+
+    [Fact]
+    public void GameDataReadsTheShippedTablesAtBoot()
+    {
+        Host.Boot(false);
+        conf.t_Level level = GameData.Instance.lvConfgs[2];
+        Assert.Equal(6, GameData.Instance.lvConfgs.Count);
+        Assert.Equal((3, "level_03", 60, 80, 92), (level.nID, level.strLineData, level.nOneStar, level.nTwoStar, level.nThreeStar));
+        Assert.Equal(340f, GameData.Instance.GetSettingByID(1001).fVal2);
+    }
+
+    static XmlReadTool BuffTable(string writable)
+    {
+        StandIn.SetFolders(Path.Combine(Host.FindAssets(), "..", "tests", "Data"), writable);
+        object loader = null;
+        XmlReadTool.Instance.InitEx("t_buff.xml", ref loader);
+        return XmlReadTool.Instance;
+    }
+
+    [Theory]
+    [InlineData("buff_name_id", 5, 12)]
+    [InlineData("missing", 5, 5)]
+    [InlineData("hits", 5, 5)]
+    [InlineData("buff_time", 0f, 2.5f)]
+    [InlineData("effect_binding", false, true)]
+    [InlineData("effect_shift", "", "0,1")]
+    public void AttributeReadsConvertOrFallBackToTheDefault(string attr, object def, object expected)
+    {
+        XmlReadTool tool = BuffTable(writable);
+        object got = def switch
+        {
+            int i => tool.GetAttribute(attr, i),
+            float f => tool.GetAttribute(attr, f),
+            bool b => tool.GetAttribute(attr, b),
+            _ => tool.GetAttribute(attr, (string)def),
+        };
+        Assert.Equal(expected, got);
+    }
+
+    [Fact]
+    public void BuffRowsFillFromTheTableAndANonIntegerIdStopsItsRow()
+    {
+        XmlReadTool tool = BuffTable(writable);
+        XBuff[] rows = Enumerable.Range(0, tool.GetCount()).Select(i => { XBuff b = new XBuff(); b.Init(tool, i); return b; }).ToArray();
+        Assert.Equal(2, rows.Length);
+        XBuff r = rows[0];
+        Assert.Equal((7, 12, 2, "0,1", 2.5f, 0, 0), (r.id, r.buff_name_id, r.effect_binding, r.effect_shift, r.buff_time, r.hits, r.remove_skill));
+        Assert.Equal(("b8", 0, 0), (rows[1]._id, rows[1].id, rows[1].buff_name_id));
+    }
+
+    [Fact]
+    public void FpsCounterMeasuresFramesPerPeriodAndProfilerGivesMegabytes()
+    {
+        EFPSCounter fps = EFPSCounter.Create(0.5f);
+        StandIn.Step(0.01f);
+        fps.Update();
+        foreach (int rate in new[] { 30, 60 })
+        {
+            for (int i = 0; i < rate; i++)
+            {
+                StandIn.Step(1f / rate);
+                fps.Update();
+            }
+            Assert.Equal(rate, fps.currentFPS);
+        }
+        GCProfiler gc = new GCProfiler();
+        Assert.InRange(gc.get_used_size(), (GC.GetTotalMemory(false) >> 20) - 1, (GC.GetTotalMemory(false) >> 20) + 1);
+        Assert.Equal(GC.GetGCMemoryInfo().HeapSizeBytes >> 20, gc.get_heap_size());
+    }
+
+    [Fact]
+    public void DottedLinesTakeSpeedColourAndPointsAndScrollTenTimesASecond()
+    {
+        Color red = new Color(1, 0, 0, 1);
+        GameObject go = new GameObject("line");
+        LineRenderer lr = go.AddComponent<LineRenderer>();
+        CDottedLine line = go.AddComponent<CDottedLine>();
+        go.AddComponent<ShaderMove>().VerticalSpeed = 3;
+        Image img = new GameObject("ui").AddComponent<Image>();
+        CUIDottedLine ui = img.gameObject.AddComponent<CUIDottedLine>();
+        line.SetPositions(new Vector3[5]);
+        line.SetPositions(new[] { Vector3.one, Vector3.up });
+        line.SetUVXSpeed(2);
+        line.SetColor(red);
+        ui.SetUVXSpeed(3);
+        ui.SetColor(red);
+        Do("wait 1");
+        Assert.Equal(new[] { Vector3.one, Vector3.up }, new[] { lr.GetPosition(0), lr.GetPosition(1) });
+        Assert.Equal(2, lr.positionCount);
+        Assert.Equal(2f, lr.material.GetFloat("UV_X_Speed"));
+        Assert.Equal(new[] { red, red }, new[] { lr.material.GetColor("Color"), img.material.GetColor("Color") });
+        // ten moves of one 1/30 s frame at speed 3
+        Assert.Equal(-1f, lr.material.GetTextureOffset("_MainTex").x, 3);
+        Assert.Equal(-1f, img.material.GetTextureOffset("_MainTex").x, 3);
+    }
+
+    [Theory]
+    [InlineData("LoadFromFile")]
+    [InlineData("LoadFromFileAsync")]
+    [InlineData("LoadFromMemory")]
+    [InlineData("LoadFromMemoryAsync")]
+    public void EachLoadWayReadsTheVideoBundleFromTheWritablePath(string way)
+    {
+        GameObject go = new GameObject("LoadTest");
+        go.AddComponent<LoadTest>();
+        go.SendMessage(way);
+        Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+        StandIn.SetFolders(writable, writable);
+        go.SendMessage(way);
+        Assert.Contains(log, l => l.StartsWith("Exception") && l.Contains(writable + "/AssetBundles/assets.bundle.prefabs.ui.canvas_video.prefab.ab"));
+    }
+
+    [Fact]
+    public void PlayerIsAProfileOnlyPositiveStatusesSucceedAndPolygonLineIsTheScenesOneElseANewOne()
+    {
+        object player = Activator.CreateInstance(typeof(Player), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { "Ann", "p1", "url" }, null);
+        PlayGamesUserProfile profile = Assert.IsAssignableFrom<PlayGamesUserProfile>(player);
+        Assert.Equal(("Ann", "p1", "url"), (profile.DisplayName, profile.PlayerId, profile.AvatarUrl));
+        Assert.Equal(new[] { true, false, false }, new[] { ResponseStatus.Success, (ResponseStatus)0, ResponseStatus.Failure }.Select(CommonTypesUtil.StatusIsSuccess));
+        PolygonLine scene = new GameObject("line").AddComponent<PolygonLine>();
+        Assert.Same(scene, PolygonLine.Instance);
+        UnityEngine.Object.Destroy(scene.gameObject);
+        StandIn.Step(Host.Frame);
+        PolygonLine made = PolygonLine.Instance;
+        Assert.Equal("Singleton of PolygonLine", made.name);
+        Assert.Same(made, PolygonLine.Instance);
+    }
+}
