@@ -12,7 +12,7 @@ public static class Host
 
     public static void Main(string[] args)
     {
-        string writable = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DrawUp");
+        string writable = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "LineGame");
         StandIn.SetFolders(FindAssets(), writable);
         if (Array.IndexOf(args, "addemo") >= 0)
             StartAdDemo();

@@ -13,7 +13,7 @@ using Xunit;
 [Collection("Game")]
 public abstract class GameTest : IDisposable
 {
-    protected readonly string writable = Path.Combine(Path.GetTempPath(), "drawup-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly string writable = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     protected readonly List<string> log = new List<string>();
 
     protected GameTest()

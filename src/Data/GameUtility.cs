@@ -5,7 +5,7 @@ public static class GameUtility
 {
     public static string WritablePath { get { return Application.persistentDataPath + "/"; } }
 
-    // The camera renders, then its picture is read into a texture of the given size.
+    // The camera renders into a texture of the given size; nothing is drawn by this engine, so it stays blank.
     public static Texture2D Snapshoot(Camera camera, int width, int height)
     {
         camera.Render();

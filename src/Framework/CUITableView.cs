@@ -40,12 +40,6 @@ namespace Framework
                 else
                     m_cells.Add(cell);
             }
-            // Cells past the new count are dropped.
-            for (int i = m_cells.Count - 1; i >= count; i--)
-            {
-                Destroy(m_cells[i].trans.gameObject);
-                m_cells.RemoveAt(i);
-            }
         }
 
         public void UpdateItems()

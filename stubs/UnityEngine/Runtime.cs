@@ -160,7 +160,7 @@ namespace UnityEngine
         public static LogCallback logMessageReceivedThreaded;
         public static string persistentDataPath { get; internal set; }
         public static string dataPath { get; internal set; }
-        public static string productName { get { return "DrawUp"; } }
+        public static string productName { get { return "LineGame"; } }
     }
 
     /// <summary>
