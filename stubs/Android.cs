@@ -9,11 +9,6 @@ namespace UnityEngine
         internal Type type;
         internal object obj;
 
-        public AndroidJavaObject(string className, params object[] args) : this(Find(className), null)
-        {
-            obj = Activator.CreateInstance(type, Unwrap(args));
-        }
-
         internal AndroidJavaObject(Type t, object o)
         {
             type = t;

@@ -18,7 +18,7 @@ namespace DG.Tweening
     // OutQuad is DOTween's default ease.
     public enum Ease { Linear, InOutSine, OutQuad }
     public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -196,22 +196,11 @@ namespace DG.Tweening
             return DOTween.Add(target, duration, () => s = target.localScale, v => target.localScale = s + (endValue - s) * v);
         }
 
-        // Fast turns each axis the short way to endValue; LocalAxisAdd turns by endValue from the start rotation.
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        // The called mode, LocalAxisAdd: turns by endValue from the start rotation.
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             Quaternion q = Quaternion.identity;
-            Vector3 s = default, d = default;
-            return DOTween.Add(target, duration, () =>
-            {
-                q = target.localRotation;
-                s = target.localEulerAngles;
-                d = new Vector3(Short(endValue.x - s.x), Short(endValue.y - s.y), Short(endValue.z - s.z));
-            }, v => target.localRotation = mode == RotateMode.LocalAxisAdd ? q * Quaternion.Euler(endValue * v) : Quaternion.Euler(s + d * v));
-        }
-
-        static float Short(float a)
-        {
-            return ((a % 360 + 540) % 360) - 180;
+            return DOTween.Add(target, duration, () => q = target.localRotation, v => target.localRotation = q * Quaternion.Euler(endValue * v));
         }
 
         // The Blendable tweens add each frame's increment, so tweens on the same target add up.
