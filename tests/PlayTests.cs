@@ -20,6 +20,10 @@ public class PlayTests : GameTest
         Assert.Equal("Level 1", Get<Text>("@LevelTitle").text);
         Assert.Equal(new[] { new Vector3(150, 150, 0), new Vector3(150, -150, 0), new Vector3(-30, -150, 0), new Vector3(-150, -150, 0) },
             new[] { "basic", "01", "02", "03" }.Select(n => Get<CUIDrawLine>("@hintLine_" + n).drawnPoints.Last()));
+        // The one-star band's mesh: a quad a segment, 10 wide, from (-150, -150) up and then right.
+        Assert.Equal(new[] { new Vector3(-145, -150, 0), new Vector3(-155, -150, 0), new Vector3(-155, 150, 0), new Vector3(-145, 150, 0),
+            new Vector3(-150, 145, 0), new Vector3(-150, 155, 0), new Vector3(150, 155, 0), new Vector3(150, 145, 0) },
+            StandIn.Mesh(Get<CUIDrawLine>("@hintLine_basic")));
         LineRenderer line = Get<PolygonLine>("@DrawLine").lineRenderer;
         Do("press @DrawLineTouchBoard", "wait 1");
         Assert.Equal(-150f, line.GetPosition(1).x);

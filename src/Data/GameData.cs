@@ -33,7 +33,8 @@ public class GameData : Framework.Singleton<GameData>
 
     public conf.t_Setting GetSettingByID(int id)
     {
-        return m_settings[id];
+        conf.t_Setting setting;
+        return m_settings.TryGetValue(id, out setting) ? setting : null;
     }
 }
 

@@ -43,7 +43,7 @@ public class CTimerManager : Framework.Singleton<CTimerManager>
 }
 
 /// <summary>
-/// Keeps GameObjects for reuse; nothing in this game is pooled yet, so its per-frame work is empty.
+/// Keeps no GameObjects; its per-frame work is empty.
 /// </summary>
 public class CGameObjectPool : Framework.Singleton<CGameObjectPool>
 {
@@ -107,9 +107,6 @@ namespace UniGameLib
 
 namespace Utility.Common
 {
-    internal class Empty
-    {
-    }
 }
 
 namespace LorviVo

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's math types: vectors, quaternions, colours and Mathf.
+// Stand-in for the Unity engine's math types: vectors, quaternions, colours, Rect and Mathf.
 using System;
 
 namespace UnityEngine
@@ -101,6 +101,21 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+    }
+
+    public struct Color32
+    {
+        public byte r, g, b, a;
+        public static implicit operator Color32(Color c)
+        {
+            return new Color32 { r = (byte)(c.r * 255), g = (byte)(c.g * 255), b = (byte)(c.b * 255), a = (byte)(c.a * 255) };
+        }
+    }
+
+    public struct Rect
+    {
+        public float x, y, width, height;
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     }
 
     public static class Mathf

@@ -60,6 +60,10 @@ namespace UnityEngine
         public int height { get; private set; }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
+        // Reads the active render texture's pixels; nothing is rendered, so they stay blank.
+        public void ReadPixels(Rect source, int destX, int destY) { }
+        public void Apply() { }
+
         /// <summary>A PNG of the texture's pixels, all blank (opaque black) since nothing is rendered.</summary>
         public byte[] EncodeToPNG()
         {
@@ -113,6 +117,12 @@ namespace UnityEngine
             foreach (byte x in b)
                 yield return x;
         }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public static RenderTexture active;
+        public RenderTexture(int width, int height, int depth) { }
     }
 
     public class AudioSource : Behaviour

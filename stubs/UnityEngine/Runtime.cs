@@ -182,7 +182,8 @@ namespace UnityEngine
             PlayerPrefs.Load();
         }
 
-        /// <summary>Runs one frame of the given length: FixedUpdate, Start, Update, Invoke, coroutines, tweens, LateUpdate, then destroys.</summary>
+        /// <summary>Runs one frame of the given length: FixedUpdate, Start, Update, Invoke, coroutines, tweens, LateUpdate,
+        /// the canvas update, then destroys.</summary>
         public static void Step(float seconds)
         {
             Time.frameCount++;
@@ -214,6 +215,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.ManualUpdate(seconds, seconds);
             foreach (MonoBehaviour mb in Running().Where(b => b.started))
                 Call(mb, "LateUpdate");
+            RebuildGraphics();
             FlushDestroy();
         }
 

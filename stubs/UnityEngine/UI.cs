@@ -1,5 +1,5 @@
-// Stand-in for Unity's UI: UnityEvent, pointer events, Graphic, Image, RawImage, Text, Button, Toggle, Canvas
-// and Camera; StandIn sends the host's taps and prints the active UI.
+// Stand-in for Unity's UI: UnityEvent, pointer events, Graphic and its mesh (VertexHelper, rebuilt once a frame),
+// Image, RawImage, Text, Button, Toggle, Canvas and Camera; StandIn sends the host's taps and prints the active UI.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +60,31 @@ namespace UnityEngine.UI
         Material m_Material;
         public Color color { get { return m_Color; } set { m_Color = value; } }
         public Material material { get { return m_Material ?? (m_Material = new Material()); } set { m_Material = value; } }
+
+        bool m_VertsDirty;
+        internal VertexHelper mesh;
+        public virtual void SetVerticesDirty() { m_VertsDirty = true; }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
+
+        /// <summary>Unity's canvas update: a dirty graphic builds its mesh again.</summary>
+        internal void Rebuild()
+        {
+            if (!m_VertsDirty)
+                return;
+            m_VertsDirty = false;
+            mesh = new VertexHelper();
+            OnPopulateMesh(mesh);
+        }
+    }
+
+    /// <summary>A graphic's mesh: it keeps the vertex positions; nothing is drawn.</summary>
+    public class VertexHelper
+    {
+        internal List<Vector3> positions = new List<Vector3>();
+        public int currentVertCount { get { return positions.Count; } }
+        public void Clear() { positions.Clear(); }
+        public void AddVert(Vector3 position, Color32 color, Vector2 uv0) { positions.Add(position); }
+        public void AddTriangle(int idx0, int idx1, int idx2) { }
     }
 
     public class Image : Graphic
@@ -134,11 +159,26 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        public RenderTexture targetTexture;
         public void Render() { }
     }
 
     public static partial class StandIn
     {
+        /// <summary>Before the frame ends, each dirty graphic that is active and enabled builds its mesh.</summary>
+        internal static void RebuildGraphics()
+        {
+            foreach (Graphic g in AllObjects().Where(x => x.activeInHierarchy).SelectMany(x => x.GetComponents<Graphic>()).ToList())
+                if (g.enabled)
+                    g.Rebuild();
+        }
+
+        /// <summary>The vertex positions of the graphic's mesh at the last rebuild.</summary>
+        public static List<Vector3> Mesh(Graphic graphic)
+        {
+            return graphic.mesh == null ? new List<Vector3>() : graphic.mesh.positions;
+        }
+
         /// <summary>Pointer down on the object, as a finger touching it: the nearest handler up the hierarchy gets it.</summary>
         public static void Press(GameObject target) { Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e)); }
         public static void Release(GameObject target) { Send<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e)); }

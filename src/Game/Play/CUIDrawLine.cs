@@ -27,6 +27,7 @@ public class CUIDrawLine : Graphic
     public void SetLineHint()
     {
         drawnPoints = new List<Vector3>(m_points);
+        SetVerticesDirty();
     }
 
     public void DoDraw()
@@ -34,6 +35,7 @@ public class CUIDrawLine : Graphic
         m_drawnLength = 0;
         drawnPoints.Clear();
         m_isDrawing = true;
+        SetVerticesDirty();
     }
 
     public void StopDraw()
@@ -51,6 +53,7 @@ public class CUIDrawLine : Graphic
             return;
         }
         m_drawnLength += drawSpeed * Time.deltaTime;
+        SetVerticesDirty();
         float remain = m_drawnLength;
         drawnPoints.Clear();
         drawnPoints.Add(m_points[0]);
@@ -69,6 +72,26 @@ public class CUIDrawLine : Graphic
         if (onComplete != null)
         {
             onComplete();
+        }
+    }
+
+    /// <summary>
+    /// One quad per segment of drawnPoints, lineSize wide, in the graphic's color.
+    /// </summary>
+    protected override void OnPopulateMesh(VertexHelper vh)
+    {
+        vh.Clear();
+        for (int i = 1; i < drawnPoints.Count; i++)
+        {
+            Vector3 seg = drawnPoints[i] - drawnPoints[i - 1];
+            Vector3 side = new Vector3(-seg.y, seg.x, 0).normalized * (lineSize * 0.5f);
+            int first = vh.currentVertCount;
+            vh.AddVert(drawnPoints[i - 1] - side, color, Vector2.zero);
+            vh.AddVert(drawnPoints[i - 1] + side, color, Vector2.zero);
+            vh.AddVert(drawnPoints[i] + side, color, Vector2.zero);
+            vh.AddVert(drawnPoints[i] - side, color, Vector2.zero);
+            vh.AddTriangle(first, first + 1, first + 2);
+            vh.AddTriangle(first + 2, first + 3, first);
         }
     }
 }
