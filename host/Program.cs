@@ -54,13 +54,14 @@ public static class Host
         StandIn.Step(Frame);
     }
 
-    /// <summary>A button whose label reads the text, for buttons that share a name (the test panel's).</summary>
-    static Transform FindByLabel(string label)
+    /// <summary>The nth button whose name or label reads the text, for buttons that share a name or a label (the
+    /// test panel's).</summary>
+    static Transform FindByLabel(string label, int nth)
     {
         foreach (UnityEngine.UI.Button button in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>())
         {
             UnityEngine.UI.Text text = button.GetComponentInChildren<UnityEngine.UI.Text>();
-            if (text != null && text.text == label)
+            if ((button.name == label || text != null && text.text == label) && --nth == 0)
                 return button.transform;
         }
         return null;
@@ -78,7 +79,8 @@ public static class Host
             case "tap":
             case "press":
             case "release":
-                Transform target = StandIn.FindActive(arg) ?? FindByLabel(arg);
+                string[] nth = arg.Split('#');
+                Transform target = nth.Length > 1 ? FindByLabel(nth[0], int.Parse(nth[1])) : StandIn.FindActive(arg) ?? FindByLabel(arg, 1);
                 if (target == null)
                 {
                     Console.WriteLine("no active object " + arg);

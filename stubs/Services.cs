@@ -1,5 +1,7 @@
 // Stand-in for the outside services: the Android player and the Algor ad SDK behind the Java bridge, Facebook,
-// Google Play Games, GameAnalytics, Firebase Analytics, the UPLTV ads SDK, ClockStone and JsonCore. Each logs what it is asked.
+// Google Play Games, GameAnalytics, Firebase Analytics, the UPLTV ads SDK, ClockStone and JsonCore. The service calls
+// log what they are asked; the SDK version, the UPLTV ready checks, the icon ad's getters and JsonCore.JMapper (which
+// hands on to LitJson) answer without logging.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's renderer, audio, video, textures and profiler: plain objects that keep what they
-// are given (no drawing, no sound); Texture2D.EncodeToPNG writes a real PNG of its blank pixels.
+// Stand-in for the Unity engine's renderer, audio, video, textures, profiler and WWWForm, and the namespaces
+// SceneManagement, Networking and Rendering with one empty class each: plain objects that keep what they are given
+// (no drawing, no sound); Texture2D.EncodeToPNG writes a real PNG of its blank pixels.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,8 +15,7 @@ namespace UnityEngine
 
     public class ShaderVariantCollection : Object
     {
-        public bool isWarmedUp { get; private set; }
-        public void WarmUp() { isWarmedUp = true; }
+        public void WarmUp() { }
     }
 
     public class Material : Object
@@ -152,20 +152,18 @@ namespace UnityEngine.Audio
 {
     public class AudioMixerGroup : Object { }
 
-    /// <summary>A mixer keeps its exposed parameters and the snapshot last switched to.</summary>
+    /// <summary>A mixer keeps its exposed parameters.</summary>
     public class AudioMixer : Object
     {
         Dictionary<string, float> parameters = new Dictionary<string, float>();
-        public AudioMixerSnapshot current { get; internal set; }
         public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
         public bool GetFloat(string name, out float value) { return parameters.TryGetValue(name, out value); }
-        public AudioMixerSnapshot FindSnapshot(string name) { return new AudioMixerSnapshot { name = name, audioMixer = this }; }
+        public AudioMixerSnapshot FindSnapshot(string name) { return new AudioMixerSnapshot { name = name }; }
     }
 
     public class AudioMixerSnapshot : Object
     {
-        public AudioMixer audioMixer { get; internal set; }
-        public void TransitionTo(float timeToReach) { audioMixer.current = this; }
+        public void TransitionTo(float timeToReach) { }
     }
 }
 

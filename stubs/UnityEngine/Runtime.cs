@@ -65,12 +65,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
     /// <summary>A running coroutine, or a pending Invoke when method is set.</summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -111,8 +105,6 @@ namespace UnityEngine
                     stack.Push((IEnumerator)cur);
                     continue;
                 }
-                if (cur is WaitForSeconds)
-                    waitUntil = Time.time + ((WaitForSeconds)cur).seconds;
                 waitFor = cur as Coroutine;
                 return;
             }
@@ -137,9 +129,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Write(LogType.Log, message, Environment.StackTrace); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message, Environment.StackTrace); }
-        public static void LogError(object message) { Write(LogType.Error, message, Environment.StackTrace); }
+        public static void Log(object message) { Write(LogType.Log, message, Environment.StackTrace + "\n"); }
+        public static void LogError(object message) { Write(LogType.Error, message, Environment.StackTrace + "\n"); }
         public static void LogException(Exception e) { Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace + "\n"); }
 
         static void Write(LogType type, object message, string stackTrace)
@@ -257,9 +248,10 @@ namespace UnityEngine
             return AllObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
         }
 
+        // Active and enabled at the moment each is reached, so one that an earlier call hid is passed over.
         static IEnumerable<MonoBehaviour> Running()
         {
-            return Behaviours().Where(b => b.onEnabled && !b.destroyed).ToList();
+            return Behaviours().Where(b => b.onEnabled && !b.destroyed);
         }
 
         /// <summary>Calls Awake once and then OnEnable, as Unity does when a component becomes active.</summary>
@@ -381,6 +373,10 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
             }
         }
 
