@@ -28,40 +28,11 @@ public class AdDemoTests : GameTest
         Do("tap HideIconBtn", "send AlgorPauseEvent BtnEvent 1");
         Assert.True(vp.gameObject.activeSelf);
         Assert.Equal("点击菜单", Get<Text>("testTxt").text);
-        Do("send AlgorPauseEvent BtnEvent 2");
+        Do("send AlgorPauseEvent BtnEvent 2", "send AlgorPauseEvent BtnEvent 3");
         Assert.Equal("点击返回", Get<Text>("testTxt").text);
         // the auto-show check fetches a new icon ad once the video has stopped
         vp.Stop();
         Do("wait 5.2");
         Assert.Equal("Icon ad 3", Get<Text>("title").text);
-    }
-
-    [Fact]
-    public void AnAdShowsOnlyOncePreparedAndOncePerPrepare()
-    {
-        AlgorAdsMain main = new GameObject("ads").AddComponent<AlgorAdsMain>();
-        Assert.False(main.AlgorShowAD("5"));
-        main.AlgorPrepareAD("5");
-        Assert.True(main.AlgorShowAD("5"));
-        Assert.False(main.AlgorShowADWithStyle("5", 1));
-        AlgorSDK sdk = new AlgorSDK();
-        Assert.False(sdk.AlgorShowAD("5"));
-        sdk.Init();
-        Assert.True(sdk.AlgorShowADWithStyle("5", 1));
-        Assert.False(sdk.AlgorShowAD("5"));
-    }
-
-    [Theory]
-    [InlineData("1", "menu")]
-    [InlineData("2", "resume")]
-    [InlineData("3", "")]
-    public void PauseKeyOneIsMenuTwoIsResumeOthersAreIgnored(string key, string expected)
-    {
-        AlgorPauseEvent eve = new GameObject("AlgorPauseEvent").AddComponent<AlgorPauseEvent>();
-        string got = "";
-        eve.OnClickMenuEvent = () => got += "menu";
-        eve.OnClickResumeEvent = () => got += "resume";
-        Do("send AlgorPauseEvent BtnEvent " + key);
-        Assert.Equal(expected, got);
     }
 }

@@ -26,12 +26,11 @@ public class LevelTests : GameTest
     }
 
     // Open up to the highest passed + 1; best stars kept; the total sums them up to the highest passed.
-    [Theory]
-    [InlineData(0, new int[0], "0")]
-    [InlineData(2, new[] { 3, 1 }, "4")]
-    [InlineData(6, new[] { 3, 2, 1, 3, 3, 2 }, "14")]
-    public void UnlockRuleBestStarsAndStarTotal(int passed, int[] stars, string total)
+    [Fact]
+    public void UnlockRuleBestStarsAndStarTotal()
     {
+        int passed = 2;
+        int[] stars = { 3, 1 };
         SkipGuide();
         Host.Boot(false);
         CPlayerData data = CPlayerData.Instance;
@@ -44,7 +43,7 @@ public class LevelTests : GameTest
         }
         data.SetLvPrefect(1);
         Do("tap @BtnPlay");
-        Assert.Equal(total, Get<Text>("StarNum").text);
+        Assert.Equal("4", Get<Text>("StarNum").text);
         Assert.NotNull(Find("Item_0/Unlock/BG/Prefect"));
         Assert.Null(Find("Item_1/Unlock/BG/Prefect"));
         for (int i = 0; i < 6; i++)

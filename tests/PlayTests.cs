@@ -1,4 +1,6 @@
 using System.Linq;
+using Framework;
+using LorviVo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -37,6 +39,12 @@ public class PlayTests : GameTest
         Assert.True(data.GetLvMaxStar(1) == 3 && data.GetMaxPassLevel() == 1 && data.GetLvPrefect(1));
         Do("tap @BtnNextLevel");
         Assert.Equal("Level 2", Get<Text>("@LevelTitle").text);
+        // A new start on the same folder lists the saved stars, perfect flag and unlocked level.
+        Restart();
+        Do("tap @BtnPlay");
+        Assert.NotNull(Find("Item_0/Unlock/Star3/Win"));
+        Assert.NotNull(Find("Item_0/Unlock/BG/Prefect"));
+        Assert.NotNull(Find("Item_1/Unlock"));
     }
 
     [Fact]
@@ -75,7 +83,8 @@ public class PlayTests : GameTest
         Assert.NotNull(Find("Item_0"));
     }
 
-    // 340 units/s in 1/30 s frames: each band edge of level 1 (1200; 600, 900, 1080; perfect within 5).
+    // 340 units/s in 1/30 s frames: each band edge of level 1 (1200; 600, 900, 1080; perfect within 5). A win
+    // reports Complete and offers the next level; zero stars report Fail, and a Next Level click does nothing.
     [Theory]
     [InlineData(52, "eFail", 0)]
     [InlineData(53, "eOneStar", 1)]
@@ -92,10 +101,33 @@ public class PlayTests : GameTest
         Do("press @DrawLineTouchBoard");
         for (int i = 1; i < frames; i++)
             StandIn.Step(Host.Frame);
-        Do("release @DrawLineTouchBoard", "wait 4");
-        Assert.Contains(log, l => l.EndsWith("level_1:grade_" + grade));
+        Do("release @DrawLineTouchBoard", "wait 5");
+        Assert.Contains($"GameAnalytics NewProgressionEvent {(stars > 0 ? "Complete" : "Fail")} level_1:grade_{grade}", log);
         Assert.Equal(stars, CPlayerData.Instance.GetLvMaxStar(1));
         Assert.Equal(stars > 0 ? "win" : "lost", Find("BGM").GetComponents<AudioSource>()[0].clip.name);
+        Assert.NotNull(Find("@BtnReplay"));
+        Assert.Equal(stars > 0, Find("@BtnNextLevel") != null);
+        UIPlay play = CUIManager.Instance.GetForm(CUIID.Canvas_Play).GetComponent<UIPlay>();
+        play.uiConfig.Get<Button>("@BtnNextLevel").onClick.Invoke();
+        Assert.Equal(stars > 0 ? 2 : 1, play.lvCfg.nID);
+    }
+
+    // The last level offers Stage clear; with the SDKs started, the interstitial comes after the fifth finished try.
+    [Fact]
+    public void LastLevelStageClearAndAnInterstitialAfterTheFifthTry()
+    {
+        SkipGuide();
+        Host.Boot(false);
+        CPlayerData.Instance.SetMaxPassLevel(5);
+        Do("wait 3", "tap @BtnPlay", "tap Item_5/Unlock/BG");
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.DoesNotContain("UPLTV show interstitial", log);
+            Do("tap @BtnReplay", "press @DrawLineTouchBoard", "wait 2", "release @DrawLineTouchBoard", "wait 5");
+        }
+        Assert.Contains("UPLTV show interstitial", log);
+        Assert.NotNull(Find("@BtnStageClear"));
+        Assert.Null(Find("@BtnNextLevel"));
     }
 
     // Folded joints lie on the corners, the tip along the last segment.

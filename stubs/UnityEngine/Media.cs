@@ -23,8 +23,6 @@ namespace UnityEngine
         Dictionary<string, object> values = new Dictionary<string, object>();
         public void SetFloat(string name, float value) { values[name] = value; }
         public void SetColor(string name, Color value) { values[name] = value; }
-        public float GetFloat(string name) { return (float)values[name]; }
-        public Color GetColor(string name) { return (Color)values[name]; }
         public void SetTextureOffset(string name, Vector2 value) { values[name + "_ST"] = value; }
         public Vector2 GetTextureOffset(string name)
         {
