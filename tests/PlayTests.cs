@@ -120,12 +120,13 @@ public class PlayTests : GameTest
         Host.Boot(false);
         CPlayerData.Instance.SetMaxPassLevel(5);
         Do("wait 3", "tap @BtnPlay", "tap Item_5/Unlock/BG");
-        for (int i = 0; i < 5; i++)
+        for (int i = 1; i <= 5; i++)
         {
-            Assert.DoesNotContain("UPLTV show interstitial", log);
-            Do("tap @BtnReplay", "press @DrawLineTouchBoard", "wait 2", "release @DrawLineTouchBoard", "wait 5");
+            if (i > 1)
+                Do("tap @BtnReplay");
+            Do("press @DrawLineTouchBoard", "wait 2", "release @DrawLineTouchBoard", "wait 5");
+            Assert.Equal(i == 5, log.Contains("UPLTV show interstitial"));
         }
-        Assert.Contains("UPLTV show interstitial", log);
         Assert.NotNull(Find("@BtnStageClear"));
         Assert.Null(Find("@BtnNextLevel"));
     }

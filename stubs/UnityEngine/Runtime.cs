@@ -70,7 +70,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal float waitUntil = -1;
+        internal float waitUntil;
         internal Coroutine waitFor;
         internal bool done;
         internal string method;
@@ -113,7 +113,7 @@ namespace UnityEngine
 
         internal bool Ready()
         {
-            return frame != Time.frameCount && (waitFor == null || waitFor.done) && Time.time >= waitUntil - 1e-5f;
+            return frame != Time.frameCount && (waitFor == null || waitFor.done);
         }
     }
 
