@@ -91,12 +91,13 @@ public class ABMgrImpl : AB.ABMgr
            var configItem = AB.ABConfiguration.Instance.GetConfigItemByAssetName(assetPath.JavaHashCodeIgnoreCase());
            var ab = CBundle.Get(configItem);
            var arr = ab.assetbundle.LoadAllAssets<Shader>();
-           // Dictionary.Add throws on a duplicate shader name, which ends the loop inside the try.
+           // A later shader of the same name replaces the earlier one.
            for (int i = 0; i < arr.Length; i++)
-               shaders.Add(arr[i].name, arr[i]);
+               shaders[arr[i].name] = arr[i];
        }
        catch (System.Exception e)
        {
+           Debug.LogException(e);
        }
 
    }

@@ -144,8 +144,8 @@ public class AudioMgr :  Singleton<AudioMgr>
     public void PlaySounds(string strSoundsName)
     {
         var asset = ABMgr.Instance.LoadImme(enResTag.res, enResType.Audio, "assets/bundle/audio/sounds/" + strSoundsName + ".mp3");
-        // All effects share the MainMenu source, so a new effect cuts off the one still playing.
-        var source = m_audioSrcDict[ActorAudioType.MainMenu];
+        // All effects share the MainEnter source, so a new effect cuts off the one still playing.
+        var source = m_audioSrcDict[ActorAudioType.MainEnter];
         var clip = asset.resAudioClip;
         source.Stop();
         source.clip = clip;

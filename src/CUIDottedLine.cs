@@ -32,9 +32,8 @@ public class CUIDottedLine : MonoBehaviour {
 
 	void UpdateShaderMove()
 	{
-		// Offset is shifted by the last frame's deltaTime, not the 0.1 s interval, so positive
-		// speed moves the texture left.
-		m_uiImg.material.SetTextureOffset ("_MainTex", m_uiImg.material.GetTextureOffset ("_MainTex") + new Vector2(-Time.deltaTime*UV_X_Speed,0));
+		// Offset is shifted by the 0.1 s interval, so positive speed moves the texture left.
+		m_uiImg.material.SetTextureOffset ("_MainTex", m_uiImg.material.GetTextureOffset ("_MainTex") + new Vector2(-0.1F*UV_X_Speed,0));
 	}
 
 }

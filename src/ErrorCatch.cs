@@ -4,6 +4,8 @@ using UnityEngine;
 public class ErrorCatch : MonoBehaviour
 {
     private string str;
+    private readonly object strLock = new object();
+    private System.Threading.Thread mainThread;
 
     private string path
     {
@@ -26,13 +28,19 @@ public class ErrorCatch : MonoBehaviour
         // Pending text is restored from PlayerPrefs, so errors captured but not yet written to the
         // file survive a restart.
         str = PlayerPrefs.GetString(Application.productName + "_cache");
+        mainThread = System.Threading.Thread.CurrentThread;
         Application.logMessageReceivedThreaded += (condition, stackTrace, ltype) =>
          {
-             // Only errors and exceptions are kept. Other log types are dropped.
+             // Only errors and exceptions are kept. Other log types are dropped. Messages may come
+             // from any thread, and PlayerPrefs works on the main thread only.
              if (ltype == LogType.Exception || ltype == LogType.Error)
              {
-                 str += condition + "\n" + stackTrace;
-                 PlayerPrefs.SetString(Application.productName + "_cache", str);
+                 lock (strLock)
+                 {
+                     str += condition + "\n" + stackTrace;
+                     if (System.Threading.Thread.CurrentThread == mainThread)
+                         PlayerPrefs.SetString(Application.productName + "_cache", str);
+                 }
              }
          };
     }
@@ -40,13 +48,16 @@ public class ErrorCatch : MonoBehaviour
 
     void Update()
     {
-        if (!string.IsNullOrEmpty(str))
+        lock (strLock)
         {
-            // Writes the pending text to the file, then clears both the buffer and the cached copy
-            // so nothing is appended twice.
-            File.AppendAllText(path, str);
-            str = string.Empty;
-            PlayerPrefs.SetString(Application.productName + "_cache", string.Empty);
+            if (!string.IsNullOrEmpty(str))
+            {
+                // Writes the pending text to the file, then clears both the buffer and the cached copy
+                // so nothing is appended twice.
+                File.AppendAllText(path, str);
+                str = string.Empty;
+                PlayerPrefs.SetString(Application.productName + "_cache", string.Empty);
+            }
         }
     }
 }

@@ -141,10 +141,12 @@ public class PolygonLine : SingletonMono<PolygonLine> {
     /// <summary>
     /// Tweens the joint at cursor, and its callback starts the next step. Following joints whose
     /// Angle is not negative are tweened in parallel in the same step, and cursor is moved past
-    /// them. The chain ends once cursor reaches the last point.
+    /// them. The chain ends once cursor reaches the last point, and a draw that starts there
+    /// finishes at once.
     /// </summary>
     private IEnumerator DoPlayDrawTween() {
         if (cursor >= pointsList.Count - 1) {
+            CheckFinish();
             yield break;
         }
         PlayDrawTween(pointsList[cursor], () => {

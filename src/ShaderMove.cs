@@ -19,9 +19,8 @@ public class ShaderMove : MonoBehaviour {
 }
 void UpdateShaderMove()
     {
-        // Offsets by Time.deltaTime though the call runs on a 0.1 s repeat, so speed tracks frame
-        // time, not the repeat interval; HorizontalSpeed is never applied.
-        line.material.SetTextureOffset("_MainTex", line.material.GetTextureOffset("_MainTex") + new Vector2(-Time.deltaTime * VerticalSpeed, 0));
+        // Offsets by the 0.1 s repeat interval; HorizontalSpeed is never applied.
+        line.material.SetTextureOffset("_MainTex", line.material.GetTextureOffset("_MainTex") + new Vector2(-0.1f * VerticalSpeed, 0));
     
 }
 }

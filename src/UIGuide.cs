@@ -193,12 +193,16 @@ partial class GuideNode2 : GuideNode {
     }
 
     public override void OnExit(){
-        // bExit stops pending timer and tween callbacks from restarting the demo after exit.
+        // bExit stops pending timer callbacks from restarting the demo after exit; the grow tween,
+        // tagged with this node, is killed so it draws nothing more.
         bExit = true;
+        DOTween.Kill(this);
         UGUIEvent evt = m_uiConfig.Get("@DrawLineTouchBoard").gameObject.GetComponent<UGUIEvent>();
         evt.onPointerDown -= OnDrawLineTouchBegin;
         evt.onPointerUp -= OnDrawLineTouchEnd;
         m_drawLine.onComplete -= OnPlayComplete;
+        if (m_sptAsset != null)
+            m_sptAsset.Release(this);
     }
 
     void DoDraw() {
@@ -316,7 +320,7 @@ partial class GuideNode2 : GuideNode {
         t.localScale= Vector3.one;
         t.DOScale(Vector3.one*0.75f, 1).SetEase(Ease.Linear).OnComplete(() => {
             MathHelper.CustomSetActive(m_uiConfig.Get("@Step1_Ring").gameObject, true);
-            // SetId(this) tags the grow tween with this node.
+            // SetId(this) tags the grow tween with this node, so OnExit can kill it.
             DOTween.To(getter, setter, m_data.GetTotalLength(), m_data.GetTotalLength()/addLengthSpeed).OnComplete(() => {
                 MathHelper.CustomSetActive(m_uiConfig.Get("@Step1_Ring").gameObject, false);
                 m_uiConfig.Get<Text>("@Step1_Tips").text = "Release!";

@@ -112,6 +112,10 @@ public class UIPlay : CUIComponent
 	{
 		base.OnDestroy();
 		Singleton<CUIEventManager>.Instance.RemoveUIEventListener(enUIEventID.CloseForm, OnFormClose);
+		if (m_sptAsset != null)
+		{
+			m_sptAsset.Release(this);
+		}
 	}
 
 	public override void OnOpen()

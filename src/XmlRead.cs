@@ -152,7 +152,7 @@ public class XmlRead
     /// </summary>
     public string GetMultiPropertyValue(string PropertyName, int nIndex = 0)
     {
-        if (nIndex + 1 > _NodeListCount && nIndex < 0)
+        if (nIndex + 1 > _NodeListCount || nIndex < 0)
         {
             return string.Empty;
         }
@@ -216,7 +216,7 @@ public class XmlRead
         ReadXml(vPath, ref vNodeList);
         // A single match is also stored as _Node, so the single-value getters work without an
         // index.
-        _NodeListCount = vNodeList.Count;
+        _NodeListCount = vNodeList != null ? vNodeList.Count : 0;
 
         /// 只有一个子类
         if (_NodeListCount == 1)

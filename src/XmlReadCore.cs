@@ -41,9 +41,8 @@ public class XmlReadCore
         ASSET_String(strXmlPath);
         ASSET_String(strAttributeName);
         ASSET_String(strAttributeValue);
-        // Matches by exact string. Any element that lacks the attribute throws while the list is
-        // being built.
-        _Query = _xLoader.Descendants(strXmlPath).Where<XElement>(el => el.Attribute(strAttributeName).Value == strAttributeValue);
+        // Matches by exact string. An element that lacks the attribute does not match.
+        _Query = _xLoader.Descendants(strXmlPath).Where<XElement>(el => (string)el.Attribute(strAttributeName) == strAttributeValue);
         InitList();
     }
 
@@ -169,7 +168,7 @@ public class XmlReadCore
     }
     private XElement GetElementByIndex(int nIndex)
     {
-        // An index past the end returns null. GetValueByIndex does not check for that null, and
+        // An index past the end returns null. GetValueByIndex then uses an empty string, and
         // GetAttributeByIndex catches it and uses an empty string.
         return _List != null && nIndex < _List.Count ? _List[nIndex] : null;
     }
@@ -177,7 +176,9 @@ public class XmlReadCore
     private T GetValueByIndex<T>(int nIndex)
     {
         string strResult = string.Empty;
-        strResult = GetElementByIndex(nIndex).Value;
+        XElement element = GetElementByIndex(nIndex);
+        if (element != null)
+            strResult = element.Value;
         return GetTarget<T>(strResult);
     }
 

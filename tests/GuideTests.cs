@@ -20,12 +20,16 @@ public class GuideTests : GameTest
         Assert.Null(Find("@Step1"));
         Assert.Equal("level_01_1", Get<Image>("@_MainTex").sprite.name);
         Do("wait 1");
-        Assert.Equal("Hold!", Get<Text>("@Step1_Tips").text);
+        Text tips = Get<Text>("@Step1_Tips");
+        Assert.Equal("Hold!", tips.text);
         LineRenderer line = Get<PolygonLine>("Canvas_Play/@LineRoot/@DrawLine").lineRenderer;
-        Do("press @DrawLineTouchBoard", "wait 1");
+        Do("wait 1", "press @DrawLineTouchBoard", "wait 1");
         Assert.Null(UIGuide.Instance);
         Assert.True(line.GetPosition(1).y > 0);
         Assert.False(CPlayerData.Instance.IsNeedGuide());
+        // The demo that was growing when the guide ended goes no further.
+        Do("wait 5");
+        Assert.Equal("Hold!", tips.text);
         Restart();
         Do("tap @BtnPlay");
         Assert.Null(Find("Canvas_Guide"));

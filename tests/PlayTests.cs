@@ -104,7 +104,9 @@ public class PlayTests : GameTest
         Do("release @DrawLineTouchBoard", "wait 5");
         Assert.Contains($"GameAnalytics NewProgressionEvent {(stars > 0 ? "Complete" : "Fail")} level_1:grade_{grade}", log);
         Assert.Equal(stars, CPlayerData.Instance.GetLvMaxStar(1));
-        Assert.Equal(stars > 0 ? "win" : "lost", Find("BGM").GetComponents<AudioSource>()[0].clip.name);
+        // The effect plays once, on a source of the sounds group.
+        AudioSource effect = Find("Soudns").GetComponents<AudioSource>()[0];
+        Assert.True(effect.clip.name == (stars > 0 ? "win" : "lost") && !effect.loop);
         Assert.NotNull(Find("@BtnReplay"));
         Assert.Equal(stars > 0, Find("@BtnNextLevel") != null);
         UIPlay play = CUIManager.Instance.GetForm(CUIID.Canvas_Play).GetComponent<UIPlay>();

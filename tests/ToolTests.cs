@@ -68,6 +68,22 @@ public class ToolTests : GameTest
     }
 
     [Fact]
+    public void ReadsWithNoRowOrPastTheRowsGiveEmptyAndKeepTheSelectedRow()
+    {
+        XmlReadTool tool = BuffTable(writable);
+        tool.Find("99");
+        Assert.Equal(0, tool.GetValue<int>());
+        XmlRead read = new XmlRead();
+        Assert.Equal(string.Empty, read.GetMultiPropertyValue("buff_id"));
+        read.Init("t_buff.xml");
+        Assert.True(read.Load());
+        read.Read("root/item");
+        Assert.Equal("b8", read.GetMultiPropertyValue("buff_id", 1));
+        Assert.Equal(string.Empty, read.GetMultiPropertyValue("buff_id", 2));
+        Assert.Equal("b8", read.GetSinglePropertyValue("buff_id"));
+    }
+
+    [Fact]
     public void FpsCounterMeasuresFramesPerPeriodAndProfilerGivesMegabytes()
     {
         EFPSCounter fps = EFPSCounter.Create(0.5f);
@@ -99,9 +115,9 @@ public class ToolTests : GameTest
         Do("wait 1");
         Assert.Equal(new[] { Vector3.one, Vector3.up }, new[] { lr.GetPosition(0), lr.GetPosition(1) });
         Assert.Equal(2, lr.positionCount);
-        // ten moves of one 1/30 s frame at speed 3
-        Assert.Equal(-1f, lr.material.GetTextureOffset("_MainTex").x, 3);
-        Assert.Equal(-1f, img.material.GetTextureOffset("_MainTex").x, 3);
+        // ten moves of 0.1 s at speed 3
+        Assert.Equal(-3f, lr.material.GetTextureOffset("_MainTex").x, 3);
+        Assert.Equal(-3f, img.material.GetTextureOffset("_MainTex").x, 3);
     }
 
     [Theory]
@@ -118,6 +134,31 @@ public class ToolTests : GameTest
         StandIn.SetFolders(writable, writable);
         go.SendMessage(way);
         Assert.Contains(log, l => l.StartsWith("Exception") && l.Contains(writable + "/AssetBundles/assets.bundle.prefabs.ui.canvas_video.prefab.ab"));
+    }
+
+    // A line of one point has nothing to fold: its draw finishes, and the next draw runs.
+    [Fact]
+    public void PolygonLineOfOnePointFinishesAndTheNextDrawRuns()
+    {
+        SkipGuide();
+        Host.Boot(false);
+        GameObject joint = new GameObject("joint");
+        joint.AddComponent<JointPoint>();
+        PolygonLine line = new GameObject("line").AddComponent<PolygonLine>();
+        line.JointPointPrefab = joint;
+        line.LineRoot = line.transform;
+        line.lineRenderer = line.gameObject.AddComponent<LineRenderer>();
+        int done = 0;
+        line.onComplete += () => done++;
+        foreach (Vector3[] points in new[] { new[] { Vector3.zero }, new[] { Vector3.zero, new Vector3(100, 0, 0) } })
+        {
+            line.PointGroup = points;
+            line.InitLine();
+            line.DoDraw();
+            Do("wait 2");
+        }
+        Assert.Equal(2, done);
+        Assert.True((line.lineRenderer.GetPosition(1) - new Vector3(100, 0, 0)).magnitude < 0.01f);
     }
 
     [Fact]

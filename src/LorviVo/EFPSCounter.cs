@@ -17,6 +17,7 @@ namespace LorviVo {
 
 		protected EFPSCounter(float period) {
 			FPSMeasurePeriod = period;
+			FPSNextPeriod = Time.realtimeSinceStartup + period;
 		}
 
 		public static EFPSCounter Create(float period) {
