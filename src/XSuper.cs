@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using JsonCore;
+using LitJson;
 public abstract class XSuper
 {
     public abstract string _id { get; protected set; }
@@ -38,7 +38,7 @@ public abstract class XSuper
     //解析Json到实体类
     public T PraseJsonToObject<T>(string json)
     {
-        return JMapper.ToObject<T>(json);
+        return JsonMapper.ToObject<T>(json);
     }
 }
 

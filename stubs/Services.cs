@@ -1,7 +1,6 @@
 // Stand-in for the outside services: the Android player and the Algor ad SDK behind the Java bridge, Facebook,
-// Google Play Games, GameAnalytics, Firebase Analytics, the UPLTV ads SDK, ClockStone and JsonCore. The service calls
-// log what they are asked; the SDK version, the UPLTV ready checks, the icon ad's getters and JsonCore.JMapper (which
-// hands on to LitJson) answer without logging.
+// Google Play Games, GameAnalytics, Firebase Analytics, the UPLTV ads SDK and ClockStone. The service calls log what
+// they are asked; the SDK version, the UPLTV ready checks and the icon ad's getters answer without logging.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -287,17 +286,6 @@ namespace UPLTV
         {
             Debug.Log("UPLTV show " + what + (ready ? "" : ": not ready"));
             ready = false;
-        }
-    }
-}
-
-namespace JsonCore
-{
-    public static class JMapper
-    {
-        public static T ToObject<T>(string json)
-        {
-            return LitJson.JsonMapper.ToObject<T>(json);
         }
     }
 }

@@ -22,7 +22,7 @@ public class CLineData
         // Resources paths have no extension.
         TextAsset text = (TextAsset)Resources.Load(Path.ChangeExtension(path, null));
         CLineData data = new CLineData();
-        foreach (double[] p in JsonCore.JMapper.ToObject<Dictionary<string, double[][]>>(text.text)["points"])
+        foreach (double[] p in LitJson.JsonMapper.ToObject<Dictionary<string, double[][]>>(text.text)["points"])
             data.points.Add(new Vector3((float)p[0], (float)p[1], 0));
         for (int i = 1; i < data.points.Count; i++)
         {
