@@ -25,7 +25,7 @@ public class UILevel : CUIComponent
 		levelItemPfb = uiConfig.Get("LevelPanel/Grid/ItemPfb");
 		MathHelper.CustomSetActive(levelItemPfb, false);
 		lvTable = uiConfig.Get<CUITableView>("LevelPanel/Grid");
-		lvTable.onInitItem += new CUITableView.OnInitItem(OnInitLevelItem);
+		lvTable.onInitItem += OnInitLevelItem;
 
 		var btnBack = uiConfig.Get<Button>("TopBG/GoHome");
 		btnBack.onClick.AddListener(OnGoHomeClick);

@@ -49,7 +49,7 @@ public class UIMain : CUIComponent
         // expanded.
         MathHelper.CustomSetActive(mask, false);
 
-        GameObject prefab = ((CAssetBase)ABMgr.Instance.LoadImme(enResTag.CLIENT, enResType.PREFAB, "assets/z_res/ef_Main.prefab")).resPrefab;
+        GameObject prefab = ABMgr.Instance.LoadImme(enResTag.CLIENT, enResType.PREFAB, "assets/z_res/ef_Main.prefab").resPrefab;
         Obj3D2UI obj3D2UI = uiConfig.Get<Obj3D2UI>("@Fx");
         obj3D2UI.SetData(prefab, 20f, 200f, new Vector3(0f, 0f, 100f), enUI3DType.CAM);
 

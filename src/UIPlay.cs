@@ -492,7 +492,7 @@ public class UIPlay : CUIComponent
 		MathHelper.CustomSetActive(m_mainTex.gameObject, true);
 		// Relies on enGameResultType order: values from eThreeStar up get fireworks, and values
 		// from eOneStar up use the win panel.
-		MathHelper.CustomSetActive(uiConfig.Get("@ef_FireWorks_02").gameObject, (int)retType >= (int)enGameResultType.eThreeStar);
+		MathHelper.CustomSetActive(uiConfig.Get("@ef_FireWorks_02").gameObject, retType >= enGameResultType.eThreeStar);
 		MathHelper.CustomSetActive(uiConfig.Get("@LineRoot").gameObject, false);
 		// Counts finished attempts. The interstitial is tried only past level 5 once 5 attempts
 		// have passed. The count resets only if the ad actually shows, so otherwise it is tried
@@ -524,7 +524,7 @@ public class UIPlay : CUIComponent
 		}).Play();
 
 		Transform uiResult;
-		if((int)retType >= (int)enGameResultType.eOneStar)
+		if(retType >= enGameResultType.eOneStar)
 		{
 			uiResult = uiConfig.Get("@Win");
 		}else

@@ -43,7 +43,7 @@ public class UITest : MonoBehaviour
                 // instance method, or CreateDelegate throws.
                 UnityEngine.Events.UnityAction action = System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), this, mi.Name) as UnityEngine.Events.UnityAction;
 
-                GameObject go = GameObject.Instantiate(prefabButton) as GameObject;
+                GameObject go = GameObject.Instantiate(prefabButton);
                 // Passing false keeps the prefab's local layout instead of its world position, so
                 // the clone sits beside the template.
                 go.transform.SetParent(prefabButton.transform.parent, false);

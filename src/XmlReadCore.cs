@@ -94,7 +94,7 @@ public class XmlReadCore
         try
         {
             TextAsset vAsset = (TextAsset)Resources.Load(strResourcePath);
-            reader = (TextReader)new StringReader(vAsset.text);
+            reader = new StringReader(vAsset.text);
         }
         catch
         {

@@ -49,7 +49,7 @@ public class XmlReadTool : XmlRead
     /// </summary>
     public void GetProperty<T>(ref T value, Enum vEnum)
     {
-        value = (T)((object)GetProperty<T>(vEnum.ToString()));
+        value = GetProperty<T>(vEnum.ToString());
     }
 
     public void Move()
