@@ -63,8 +63,7 @@ public class ABMgrImpl : AB.ABMgr
    public override T LoadAssetInEditor<T>(string assetName)
    {
        // Always returns null, so editor-side loading yields nothing here.
-       T rslt = null;
-       return rslt;
+       return null;
    }
    ShaderVariantCollection m_shaderVariant;
    public override void OnLoadConfigComplete()
@@ -76,7 +75,6 @@ public class ABMgrImpl : AB.ABMgr
        //预热shader
        try
        {
-           var start = System.Environment.TickCount;
            var assetPath = "assets/bundle/shaders/ShaderVariants.shaderVariants";
            var asset = AB.ABMgr.Instance.LoadImme(enResTag.res, enResType.Library, assetPath);
            // Retained under a fixed tag so the shader variant asset stays loaded for the whole
@@ -85,7 +83,6 @@ public class ABMgrImpl : AB.ABMgr
            m_shaderVariant = asset.resObject as ShaderVariantCollection;
            m_shaderVariant.WarmUp();
 
-            start = System.Environment.TickCount;
            this.shaders.Clear();
            // The config lookup uses the same path as the load above, so both must change together.
            var configItem = AB.ABConfiguration.Instance.GetConfigItemByAssetName(assetPath.JavaHashCodeIgnoreCase());

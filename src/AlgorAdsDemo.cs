@@ -87,7 +87,7 @@ public class AlgorAdsDemo : MonoBehaviour
     {
         // Unlike ShowNormalAds, this path does not check readiness first, and its result is
         // discarded.
-        var rs= AlgorAdsMain.instance.AlgorShowADWithStyle("5", 1);
+        AlgorAdsMain.instance.AlgorShowADWithStyle("5", 1);
     }
 
     private void ShowIcon()

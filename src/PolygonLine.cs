@@ -157,7 +157,6 @@ public class PolygonLine : SingletonMono<PolygonLine> {
 
         int tempCursor = cursor + 1;
         while (tempCursor < pointsList.Count && pointsList[tempCursor].Angle >= 0) {
-            JointPoint curPoint = pointsList[tempCursor];
             cursor++;
             PlayDrawTween(pointsList[cursor], () => {
                 CheckFinish();

@@ -177,9 +177,8 @@ partial class GuideNode2 : GuideNode {
         m_mainTex = m_uiConfig.Get<Image>("@_MainTex");
 
         m_drawLineSpeedCfg = Framework.Singleton<GameData>.Instance.GetSettingByID(1001);
-        t_Setting angleSpeedCfg = Framework.Singleton<GameData>.Instance.GetSettingByID(1002);
         t_Setting angleSettingCofgID3 = Framework.Singleton<GameData>.Instance.GetSettingByID(1003);
-        // Only setting 1003's second value is applied; 1002 is fetched but not used here.
+        // Only setting 1003's second value, the fold speed, is applied here.
         PolygonLine.s_angleSpeed = angleSettingCofgID3.fVal2;
     }
 

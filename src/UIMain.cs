@@ -100,7 +100,6 @@ public class UIMain : CUIComponent
         // The last point is dropped before measuring. The hint line then runs from 0 to the full
         // remaining length.
         lineData.points.RemoveAt(lineData.points.Count - 1);
-        float len = 25;
         float start = 0;
         var total = lineData.GetTotalLength();
         var points = UIPlay.GetPoints(lineData, start, total);

@@ -32,7 +32,7 @@ public class XmlReadCore
     public void Find(string strXmlPath)
     {
         ASSET_String(strXmlPath);
-        _Query = _xLoader.Descendants(strXmlPath).Select<XElement, XElement>(el=>el);
+        _Query = _xLoader.Descendants(strXmlPath);
         InitList();
     }
 
@@ -162,8 +162,6 @@ public class XmlReadCore
 
     private void InitList()
     {
-        _List = null;
-        _List = new List<XElement>();
         _List = _Query.ToList<XElement>();
     }
     private XElement GetElementByIndex(int nIndex)

@@ -117,7 +117,6 @@ public class XmlReadTool : XmlRead
         if (_Core == null)
             return;
         _InitValue(xmlPath);
-        bool resetPath = false;
         if (vLoader == null)
         {
             _Core.LoadXml(_strPath);

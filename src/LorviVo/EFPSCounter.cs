@@ -21,8 +21,7 @@ namespace LorviVo {
 		}
 
 		public static EFPSCounter Create(float period) {
-			EFPSCounter counter = new EFPSCounter(period);
-			return counter;
+			return new EFPSCounter(period);
 		}
 
 		public void Update()
