@@ -90,9 +90,9 @@ public class PolygonLine : SingletonMono<PolygonLine> {
             }
             // The neighbours wrap around the polygon, so point 0 sees the last corner as its
             // previous one, and the last point sees corner 0 as its next one.
-            int a = i - 1 >= 0 ? i - 1 : PointGroup.Length - 1;
-            int b = i + 1 < PointGroup.Length ? i + 1 : 0;
-            _point.InitJointPointData(i, PointGroup[a], PointGroup[i], PointGroup[b]);
+            int prev = i - 1 >= 0 ? i - 1 : PointGroup.Length - 1;
+            int next = i + 1 < PointGroup.Length ? i + 1 : 0;
+            _point.InitJointPointData(i, PointGroup[prev], PointGroup[i], PointGroup[next]);
         }
         // Every position is written once here, so the line is visible before any drawing starts.
         lineRenderer.positionCount = pointsList.Count;
@@ -185,22 +185,22 @@ public class PolygonLine : SingletonMono<PolygonLine> {
     /// per second takes 0.3 seconds. The line is redrawn on every tween step because moving a
     /// parent moves all of its children.
     /// </summary>
-    private void PlayDrawTween(JointPoint linedata, Action callback = null) {
+    private void PlayDrawTween(JointPoint point, Action callback = null) {
         m_tweenPlayNum++;
-        float rotAngle = linedata.Angle;
-        Vector3 rot = linedata.transform.localEulerAngles;
+        float rotAngle = point.Angle;
+        Vector3 rot = point.transform.localEulerAngles;
         float rotatonZ = rot.z;
         float during = Mathf.Abs((rot.z - rotAngle) / s_angleSpeed);
         DOTween.To(delegate () {
             return rotatonZ;
         }, delegate (float angle) {
             rotatonZ = angle;
-            linedata.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, rotatonZ));
+            point.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, rotatonZ));
             updateLineRenderer();
         }, rotAngle, during).SetEase(Ease.Linear).OnComplete(delegate () {
             // Snaps the joint to the exact target angle when the tween ends, so no interpolation
             // error is left behind.
-            linedata.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, rotAngle));
+            point.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, rotAngle));
             updateLineRenderer();
             m_tweenPlayNum--;
             if (null != callback) {

@@ -177,9 +177,9 @@ partial class GuideNode2 : GuideNode {
         m_mainTex = m_uiConfig.Get<Image>("@_MainTex");
 
         m_drawLineSpeedCfg = Framework.Singleton<GameData>.Instance.GetSettingByID(1001);
-        t_Setting angleSettingCofgID3 = Framework.Singleton<GameData>.Instance.GetSettingByID(1003);
+        t_Setting angleSpeedCfg = Framework.Singleton<GameData>.Instance.GetSettingByID(1003);
         // Only setting 1003's second value, the fold speed, is applied here.
-        PolygonLine.s_angleSpeed = angleSettingCofgID3.fVal2;
+        PolygonLine.s_angleSpeed = angleSpeedCfg.fVal2;
     }
 
     public override void OnEnter(){
@@ -288,14 +288,13 @@ partial class GuideNode2 : GuideNode {
         MathHelper.CustomSetActive(m_uiConfig.Get("@LineRoot").gameObject, true);
         MathHelper.CustomSetActive(m_uiConfig.Get("@DrawLine").gameObject, true);
 
-        // This local hides the field of the same name; the tween drives only the local.
-        float m_drawLineLength = 0;
-        DOGetter<float> getter = () => m_drawLineLength;
+        float drawLineLength = 0;
+        DOGetter<float> getter = () => drawLineLength;
         DOSetter<float> setter = f =>{
-            m_drawLineLength = f;
+            drawLineLength = f;
             tmpPoints[0] = m_data.points[0];
             // The demo line grows straight up from the first point, not along the outline.
-            tmpPoints[1] = m_data.points[0] + Vector3.up * m_drawLineLength;
+            tmpPoints[1] = m_data.points[0] + Vector3.up * drawLineLength;
             UIPlay.SetHintLine(m_drawLine, tmpPoints);
         };
 

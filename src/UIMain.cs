@@ -192,10 +192,10 @@ public class UIMain : CUIComponent
 
     public void OnVideoPrepareCompleted(VideoPlayer source)
     {
-        Button btnShare = uiConfig.Get<Button>("@Display");
-        MathHelper.CustomSetActive(btnShare.gameObject, true);
-        VideoPlayer AVProVideo = uiConfig.Get<VideoPlayer>("@AVProVideo");
-        AVProVideo.Play();
+        Button btnVideo = uiConfig.Get<Button>("@Display");
+        MathHelper.CustomSetActive(btnVideo.gameObject, true);
+        VideoPlayer videoPlayer = uiConfig.Get<VideoPlayer>("@AVProVideo");
+        videoPlayer.Play();
         // Title and CTA text come from the same sdkObj whose video path was prepared.
         var txtTittle = SdkMgr.Instance.algor.GetIconTitle(sdkObj);
         var txtName = SdkMgr.Instance.algor.GetIconCTAText(sdkObj);
