@@ -91,7 +91,7 @@ public class ToolTests : GameTest
         fps.Update();
         for (int i = 0; i < 30; i++)
         {
-            StandIn.Step(1f / 30);
+            StandIn.Step(Host.Frame);
             fps.Update();
         }
         Assert.Equal(30, fps.currentFPS);
